@@ -38,7 +38,7 @@ public class Attacking : MonoBehaviour
     {
         if (hit.gameObject.GetComponent<EnemyHP>())
         {
-            Debug.Log("攻撃当たった");
+            UnityEngine.Debug.Log("攻撃当たった");
             hit.gameObject.GetComponent<EnemyHP>().Damage(damage);
         }
     }

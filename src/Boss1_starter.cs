@@ -138,7 +138,7 @@ public class Boss1_starter : MonoBehaviour
             yield return null;
         }
 
-        Debug.Log(boss.transform.position.x > posX);
+        UnityEngine.Debug.Log(boss.transform.position.x > posX);
 
         yield return new WaitForSeconds(0.5f);
     }

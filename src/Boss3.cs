@@ -152,7 +152,7 @@ public class Boss3 : MonoBehaviour
         {
             StartCoroutine(Attack4());
             Attackplus = true;
-            Debug.Log("怒った");
+            UnityEngine.Debug.Log("怒った");
         }
     }
 

@@ -119,7 +119,7 @@ public class Boss3_starter : MonoBehaviour
             boss.transform.Translate(EnterSpeed * Time.deltaTime * (-1), 0, 0);
             yield return null;
         }
-        Debug.Log(boss.transform.position.x > posX);
+        UnityEngine.Debug.Log(boss.transform.position.x > posX);
         yield return new WaitForSeconds(0.5f);
     }
 

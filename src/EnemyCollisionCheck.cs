@@ -23,7 +23,7 @@ public class EnemyCollisionCheck : MonoBehaviour
         if (collision.tag == playerTag) //攻撃が当たったら
         {
             isOn = true; //壁が設置されてる判定に
-            Debug.Log("攻撃食らった");
+            UnityEngine.Debug.Log("攻撃食らった");
             // Player contact inside this sensor is the only path shown that triggers the enemy's
             // attack on the player.
             new_Enemy.Enemy_Attack(); //プレイヤーに攻撃を当てる関数

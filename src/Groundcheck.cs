@@ -44,12 +44,12 @@ public class Groundcheck : MonoBehaviour
         // While time is stopped any trigger entry counts as ground.
         if (timestop.stopped)
         {
-            Debug.Log("時止めin");
+            UnityEngine.Debug.Log("時止めin");
             isGroundEnter = true;
         }
         else if (other.tag == GroundTag || other.tag == ObjectTag || other.tag=="enemy")
         {
-            Debug.Log("地面in");
+            UnityEngine.Debug.Log("地面in");
             isGroundEnter = true;
         }
     }
@@ -70,7 +70,7 @@ public class Groundcheck : MonoBehaviour
     /// </summary>
     void OnTriggerExit2D(Collider2D other)
     {
-        Debug.Log("地面out");
+        UnityEngine.Debug.Log("地面out");
         isGroundExit = true;
     }
 }

@@ -39,7 +39,7 @@ public class Kyoukasyo : MonoBehaviour
         // Hits during invulnerability are ignored and the projectile survives, so Stay can damage
         // the player once isMuteki ends.
         if (hit.tag == "Player" && !timeStopper.stopped && !player_HP.isMuteki) {
-            Debug.Log("弾喰らった");
+            UnityEngine.Debug.Log("弾喰らった");
             player_HP.Damage (damage);
             Destroy (this.gameObject);
         }

@@ -153,11 +153,11 @@ public class MathTeacher : MonoBehaviour
         // backwards.
         if(transform.localScale.x > 0 && player.transform.position.x < this.transform.position.x){
             gameObject.transform.localScale = new Vector3(-1,1,1);
-            Debug.Log("左向き");
+            UnityEngine.Debug.Log("左向き");
         }
         else if (transform.localScale.x < 0 && player.transform.position.x > this.transform.position.x){
             gameObject.transform.localScale = new Vector3(1,1,1);
-            Debug.Log("右向き");
+            UnityEngine.Debug.Log("右向き");
         }
         
         if(isFlinched){

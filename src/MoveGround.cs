@@ -6,7 +6,7 @@ using UnityEngine;
 public class MoveGround : MonoBehaviour
 {
     Rigidbody2D rb;
-    Boss2_starter bs;
+    CameraController bs;
     Timeisstoped ts;
     Player Player;
     [SerializeField] float v0;//角速度と半径でベクトルの大きさを決める
@@ -21,7 +21,7 @@ public class MoveGround : MonoBehaviour
     void Start()
     {
         rb = GetComponent<Rigidbody2D>();
-        bs = GameObject.FindWithTag("Bossarea").GetComponent<Boss2_starter>();
+        bs = GameObject.FindWithTag("Bossarea").GetComponent<CameraController>();
         ts = GameObject.Find("MasterObject").GetComponent<Timeisstoped>();
         col = gameObject.GetComponent<Collider2D>();
         Player = GameObject.Find("player_stand").GetComponent<Player>();
@@ -54,9 +54,9 @@ public class MoveGround : MonoBehaviour
 
             if (Player.hit.collider == col)
             {
-                Debug.Log(Player.hit.collider == col);
+                UnityEngine.Debug.Log(Player.hit.collider == col);
                 Player.AddxSpeed = rb.velocity.x;
-                Debug.Log(Player.AddxSpeed);
+                UnityEngine.Debug.Log(Player.AddxSpeed);
             }
 
             // Resuming overwrites the new velocity with the saved one for a frame.

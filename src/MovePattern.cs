@@ -22,7 +22,7 @@ public class MovePattern : MonoBehaviour
     {
         rb.velocity = new Vector3(RunSpeed, 0, 0);
         isRunning = true;
-        Debug.Log("初期化");
+        UnityEngine.Debug.Log("初期化");
     }
 
     void MoveUpdate()

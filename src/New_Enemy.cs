@@ -68,7 +68,7 @@ public class New_Enemy : MonoBehaviour
                         transform.localScale = new Vector3(1,1,1);
                     }
                 }else{
-                    Debug.Log("怯み中");
+                    UnityEngine.Debug.Log("怯み中");
                     x = 0;
                     // Toggling each physics step makes the sprite blink. It is re-enabled when the
                     // flinch ends.
@@ -96,7 +96,7 @@ public class New_Enemy : MonoBehaviour
 
     public void Enemy_Attack () {
         if(!timeStopper.stopped){
-            Debug.Log("攻撃食らった");
+            UnityEngine.Debug.Log("攻撃食らった");
             player_HP.Damage(damage);
         }
     }
@@ -106,7 +106,7 @@ public class New_Enemy : MonoBehaviour
     public void Flinch(){
         if(StopAct){
             isFlinched = !isFlinched;
-            Debug.Log("Flinch now");
+            UnityEngine.Debug.Log("Flinch now");
         }
     }
 }

@@ -198,7 +198,7 @@ public class Player : MonoBehaviour
         if (ySpeed < -gravity)
         {
             ySpeed = -gravity;
-            Debug.Log("終端速度");
+            UnityEngine.Debug.Log("終端速度");
         }
         return ySpeed;
     }
@@ -221,7 +221,7 @@ public class Player : MonoBehaviour
             {
                 direction = -1;
             }
-            Debug.Log("攻撃した");
+            UnityEngine.Debug.Log("攻撃した");
 
             GetComponent<AudioSource>().PlayOneShot(attackSE);
             anim.SetBool("attack", true);
@@ -253,7 +253,7 @@ public class Player : MonoBehaviour
             isHead =Physics2D.Linecast(leftPoint1 + this.transform.up * 34,
                              rightPoint1 + this.transform.up * 34,
                              HeadLayer);
-            Debug.DrawLine(leftPoint1, rightPoint1, Color.red);
+            UnityEngine.Debug.DrawLine(leftPoint1, rightPoint1, Color.red);
         }
         else
         {
@@ -267,7 +267,7 @@ public class Player : MonoBehaviour
             isHead = Physics2D.Linecast(leftPoint1 + this.transform.up * 34,
                              rightPoint1 + this.transform.up * 34,
                              HeadLayer);
-            Debug.DrawLine(leftPoint1, rightPoint1, Color.red);
+            UnityEngine.Debug.DrawLine(leftPoint1, rightPoint1, Color.red);
         }
     }
 

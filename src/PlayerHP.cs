@@ -101,7 +101,7 @@ public class PlayerHP : MonoBehaviour
     //ゲームオーバー時の場面に移動
     public void GameOver()
     {
-        Debug.Log("しんでしまった……");
+        UnityEngine.Debug.Log("しんでしまった……");
         SceneManager.LoadScene("Gameover");
     }
 }

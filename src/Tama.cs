@@ -73,7 +73,7 @@ public class Tama:MonoBehaviour
     {
     if (hit.tag == "Player" && timeStopper.stopped == false && player_HP.isMuteki == false)
         {
-            Debug.Log("弾喰らった");
+            UnityEngine.Debug.Log("弾喰らった");
             hit.gameObject.GetComponent<PlayerHP>().Damage(damage);
             Destroy(gameObject);
         }
@@ -97,7 +97,7 @@ public class Tama:MonoBehaviour
     {
     if (col.tag == "Player" && timeStopper.stopped == false && player_HP.isMuteki == false)
         {
-            Debug.Log("弾喰らった");
+            UnityEngine.Debug.Log("弾喰らった");
             col.gameObject.GetComponent<PlayerHP>().Damage(damage);
             Destroy(gameObject);
         }
