@@ -25,6 +25,11 @@ public class MovePattern : MonoBehaviour
         UnityEngine.Debug.Log("初期化");
     }
 
+    void Update()
+    {
+        MoveUpdate();
+    }
+
     void MoveUpdate()
     {
         if (isRunning)

@@ -47,7 +47,7 @@ public class Yudou : MonoBehaviour
         rigid.MovePosition(transform.position + velocity * Time.deltaTime);
     }
 
-    void OnTriggerEnter()
+    void OnTriggerEnter2D(Collider2D col)
     {
         Destroy(gameObject);
     }

@@ -41,7 +41,7 @@ namespace UnityEngine
         private static float fixedTime;
 
         /// <summary>Set by Application.Quit: the host loop ends.</summary>
-        public static bool quit { get; internal set; }
+        public static bool quit { get; set; }
 
         /// <summary>Registers the builder of a scene, which makes its objects.</summary>
         public static void AddScene(string name, Action build) { scenes[name] = build; }
