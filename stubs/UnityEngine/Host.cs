@@ -141,6 +141,7 @@ namespace UnityEngine
             invokes.Clear();
             destroys.Clear();
             contacts.Clear();
+            fixedTime = 0;
             loading = true;
             try { build(); }
             finally { loading = false; }
