@@ -39,6 +39,7 @@ namespace UnityEngine
         private static string pending;
         private static int frame;
         private static float fixedTime;
+        private static double clock;
 
         /// <summary>Set by Application.Quit: the host loop ends.</summary>
         public static bool quit { get; set; }
@@ -77,7 +78,8 @@ namespace UnityEngine
             frame++;
             if (pending != null) Load();
             float dt = FrameTime * Time.timeScale;
-            Time.time += dt;
+            clock += dt;
+            Time.time = (float)clock;
             Time.deltaTime = dt;
             foreach (var b in Behaviours())
             {

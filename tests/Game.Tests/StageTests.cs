@@ -125,7 +125,7 @@ public class StageTests
         Assert.NotNull(GameObject.FindWithTag("Weapon"));
         Scene.Frames(2);
         Assert.Equal(1, book.EnemyHP);
-        Scene.Frames(10);
+        Scene.Frames(12);
         Assert.Null(GameObject.FindWithTag("Weapon"));
     }
 
