@@ -27,7 +27,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return o != null; }
         public override bool Equals(object o) { return o is Object other ? this == other : o == null && destroyed; }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         /// <summary>Destroys at the end of the frame, after t seconds of scaled time.</summary>
         public static void Destroy(Object obj, float t = 0f)
@@ -129,7 +128,7 @@ namespace UnityEngine
     {
         [NonSerialized] public GameObject gameObject;
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag { get { return gameObject.tag; } }
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
         [NonSerialized] internal bool awoken;
     }

@@ -63,7 +63,6 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) { return !held.Contains(key) && before.Contains(key); }
         public static bool GetKey(string name) { return GetKey(ToKeyCode(name)); }
         public static bool GetKeyDown(string name) { return GetKeyDown(ToKeyCode(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(ToKeyCode(name)); }
 
         public static bool anyKeyDown
         {

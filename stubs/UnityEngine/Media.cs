@@ -58,8 +58,7 @@ namespace UnityEngine
         [NonSerialized] private readonly List<(string state, float time, string method)> events = new List<(string, float, string)>();
         [NonSerialized] private float stateTime;
         [NonSerialized] private bool fired;
-
-        public string state { get; private set; }
+        [NonSerialized] private string state;
 
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out var b) && b; }

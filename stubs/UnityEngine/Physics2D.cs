@@ -126,8 +126,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public float aspect = 16f / 9f;
-        private const float ScreenWidth = 1920, ScreenHeight = 1080;
+        private const float aspect = 16f / 9f, ScreenWidth = 1920, ScreenHeight = 1080;
 
         public static Camera main
         {
@@ -171,7 +170,6 @@ namespace UnityEngine
     {
         public Color color = new Color(1, 1, 1, 1);
         public bool flipX;
-        public Sprite sprite;
     }
 
     public class Sprite : Object

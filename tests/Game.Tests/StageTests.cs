@@ -5,6 +5,23 @@ using Xunit;
 public class StageTests
 {
     [Fact]
+    public void TimerCountsDownExceptInEventsRoundingUpAndEndsInGameover()
+    {
+        Scene.Load("Stage1");
+        Scene.Frames(90);
+        Assert.Equal("299", Scene.Text("TimeText"));
+        Scene.Get<TimeManager>("MasterObject").Event = true;
+        Scene.Frames(90);
+        Assert.Equal("299", Scene.Text("TimeText"));
+        Scene.Get<TimeManager>("MasterObject").Event = false;
+        TimeManager.StageTime = 0.5f;
+        Scene.Frames(1);
+        Assert.Equal("1", Scene.Text("TimeText"));
+        Scene.Frames(40);
+        Assert.Equal("Gameover", Scene.Name);
+    }
+
+    [Fact]
     public void DifficultySetsHpRechargeAndGauge()
     {
         var expected = new[] { (150, 0.4f, 4f), (100, 0.3f, 3f), (100, 0.2f, 2f), (100, 0f, 0f) };
