@@ -178,7 +178,7 @@ namespace UnityEngine
         /// <summary>Copies a hierarchy; fields that point inside it point at the copy.</summary>
         internal static GameObject Clone(GameObject original)
         {
-            var map = new Dictionary<Object, Object>();
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<(Component from, Component to)>();
             var root = CloneTree(original, null, map, pairs);
             root.name = original.name + "(Clone)";
@@ -190,7 +190,7 @@ namespace UnityEngine
                     {
                         if (f.IsNotSerialized) continue;
                         var v = f.GetValue(from);
-                        if (v is Object o && o is object && map.TryGetValue(o, out var mapped)) v = mapped;
+                        if (v is Object o && map.TryGetValue(o, out var mapped)) v = mapped;
                         f.SetValue(to, v);
                     }
                 }
