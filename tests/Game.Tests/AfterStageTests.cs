@@ -86,8 +86,7 @@ public class AfterStageTests
         var x = banner.position.x;
         Scene.Frames(10);
         Assert.Equal(x + 1f, banner.position.x, 2);
-        Assert.Contains("！", Scene.Text("Tips") + "！");
-        Assert.NotEqual("", Scene.Text("Tips"));
+        Assert.Contains(Scene.Text("Tips"), Scene.Field<string[]>(Scene.Get<TipsSelect>("TipsSelect"), "Tips"));
         Scene.Press("r");
         Assert.Equal("Stage2", Scene.Name);
         Play.Load("Gameover");
