@@ -325,6 +325,7 @@ namespace UnityEngine
         {
             float dt = Time.fixedDeltaTime;
             var colliders = Colliders();
+            var bodies = colliders.ConvertAll(c => c.attachedRigidbody);
             foreach (var go in Objects())
             {
                 var rb = go.GetComponent<Rigidbody2D>();
@@ -335,12 +336,14 @@ namespace UnityEngine
                 if ((rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) rb.velocity.y = 0;
                 go.transform.position = go.transform.position + (Vector3)(rb.velocity * dt);
                 if (rb.isKinematic) continue;
-                foreach (var own in colliders)
+                for (int i = 0; i < colliders.Count; i++)
                 {
-                    if (own.isTrigger || own.attachedRigidbody != rb) continue;
-                    foreach (var solid in colliders)
+                    var own = colliders[i];
+                    if (own.isTrigger || bodies[i] != rb) continue;
+                    for (int j = 0; j < colliders.Count; j++)
                     {
-                        var other = solid.attachedRigidbody;
+                        var solid = colliders[j];
+                        var other = bodies[j];
                         if (solid.isTrigger || other == rb || (other != null && !other.isKinematic)) continue;
                         if (!Overlap(own, solid, out var depth, out var away)) continue;
                         if (depth.x < depth.y)
@@ -362,7 +365,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody2D ra = bodies[i], rb = bodies[j];
                     if ((ra == null && rb == null) || ra == rb || (ra != null && !ra.simulated) || (rb != null && !rb.simulated)) continue;
                     if (Overlap(a, b, out _, out _)) now[(a, b)] = a.isTrigger || b.isTrigger;
                 }
