@@ -14,19 +14,25 @@ public class BossTests
         Scene.Frames(3);
     }
 
+    /// <summary>Walks the player into the stage's boss room, which swaps the cameras.</summary>
+    private static void EnterBossRoom(string stage)
+    {
+        Scene.Load(stage);
+        Scene.Frames(5);
+        Scene.PlaceAt(Scenes.BossX - 15);
+        Assert.NotNull(GameObject.Find("BossCamera"));
+        Assert.Null(GameObject.Find("Main Camera"));
+    }
+
     [Fact]
     public void Stage1BossEntersFightsAndItsDefeatLoadsResult()
     {
-        Scene.Load("Stage1");
-        Scene.Frames(5);
-        Scene.PlaceAt(Scenes.BossX - 15);
+        EnterBossRoom("Stage1");
         var starter = Scene.Get<Boss1_starter>("Bossarea");
         Assert.True(starter.BossEnter);
         Assert.True(Scene.Player.GetComponent<Player>().BossEnter);
         Assert.True(starter.tm.Event);
         Assert.False(Scene.Get<AudioSource>("BGM_Intro").isPlaying);
-        Assert.NotNull(GameObject.Find("BossCamera"));
-        Assert.Null(GameObject.Find("Main Camera"));
         Assert.Null(GameObject.Find("Enemy"));
         Assert.Null(GameObject.Find("Kabe_tate(Clone)"));
 
@@ -98,13 +104,9 @@ public class BossTests
     [Fact]
     public void Stage2BossRoomPlacesThePlayerBringsTheBossAndMovesItsPlatforms()
     {
-        Scene.Load("Stage2");
-        Scene.Frames(5);
-        Scene.PlaceAt(Scenes.BossX - 15);
+        EnterBossRoom("Stage2");
         var room = Scene.Get<CameraController>("Bossarea");
         Assert.True(room.inBoss);
-        Assert.NotNull(GameObject.Find("BossCamera"));
-        Assert.Null(GameObject.Find("Main Camera"));
         Assert.Null(GameObject.Find("Boss2(Clone)"));
         Scene.Frames(130);
         Assert.Equal(Scenes.BossX - 200, Scene.Player.transform.position.x, 1);
@@ -133,13 +135,9 @@ public class BossTests
     public void Stage3BossEntersAttacksWarpsInATimeStopChangesPhaseAndFalls()
     {
         Random.InitState(3);
-        Scene.Load("Stage3");
-        Scene.Frames(5);
-        Scene.PlaceAt(Scenes.BossX - 15);
+        EnterBossRoom("Stage3");
         var starter = Scene.Get<Boss3_starter>("Bossarea");
         Assert.True(starter.BossEnter);
-        Assert.NotNull(GameObject.Find("BossCamera"));
-        Assert.Null(GameObject.Find("Main Camera"));
         Scene.Frames(65);
         Assert.Equal(2, Count("Kabe_tate(Clone)"));
         var boss = GameObject.FindWithTag("Boss");
