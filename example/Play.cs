@@ -35,7 +35,7 @@ public static class Play
 
     /// <summary>
     /// One typed line: key names held together for one frame, or for N frames with a last "*N";
-    /// "click NAME"; "slide NAME VALUE".
+    /// "click NAME"; "slide NAME VALUE"; "mouse X Y" in screen pixels.
     /// </summary>
     public static void Line(string line)
     {
@@ -54,23 +54,40 @@ public static class Play
             Frames(1);
             return;
         }
-        int n = 1;
-        if (words.Length > 0 && words[^1].Contains('*'))
+        if (words.Length == 3 && words[0] == "mouse")
         {
-            var last = words[^1].Split('*');
-            n = int.Parse(last[1]);
+            Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
+            Frames(1);
+            return;
+        }
+        int n = 1;
+        if (words.Length > 0 && words[^1].Split('*') is var last && last.Length == 2 && int.TryParse(last[1], out var count))
+        {
+            n = count;
             words[^1] = last[0];
         }
-        Frames(n, words.Where(w => w != "").ToArray());
+        var keys = words.Where(w => w != "").ToArray();
+        var unknown = keys.FirstOrDefault(w => !Known(w));
+        if (unknown != null) Console.WriteLine("no key: " + unknown);
+        else Frames(n, keys);
     }
 
     private static KeyCode Key(string name)
     {
-        if (Enum.TryParse<KeyCode>(name, true, out var code) && name.Length > 1) return code;
+        if (name.Length > 1 && Enum.TryParse<KeyCode>(name, true, out var code) && Enum.IsDefined(code)) return code;
         return Input.ToKeyCode(name.Replace('_', ' ').ToLowerInvariant());
     }
 
-    /// <summary>The scene's name, each active text and slider, and the player's position.</summary>
+    private static bool Known(string name)
+    {
+        try { Key(name); return true; }
+        catch (ArgumentException) { return false; }
+    }
+
+    /// <summary>
+    /// The scene's name, each active text, slider and image, each sprite the camera sees, and the
+    /// player's position.
+    /// </summary>
     public static string Screen()
     {
         var s = new StringBuilder("[" + SceneManager.GetActiveScene().name + "]\n");
@@ -79,13 +96,25 @@ public static class Play
             var text = go.GetComponent<Text>();
             var slider = go.GetComponent<Slider>();
             if (text != null && text.enabled) s.Append("  " + go.name + ": " + text.text.Replace("\n", " ") + "\n");
+            var image = go.GetComponent<Image>();
             if (slider != null && slider.enabled) s.Append("  " + go.name + ": " + Num(slider.value) + "/" + Num(slider.maxValue) + "\n");
+            if (image != null && image.enabled && image.sprite != null) s.Append("  " + go.name + ": " + image.sprite.name + "\n");
+        }
+        foreach (var go in Host.Objects())
+        {
+            var sprite = go.GetComponent<SpriteRenderer>();
+            if (sprite != null && sprite.isVisible && go.tag != "Player") s.Append("  " + go.name + ": " + Position(go) + "\n");
         }
         var selected = EventSystem.current == null ? null : EventSystem.current.currentSelectedGameObject;
         if (selected != null && selected.activeInHierarchy) s.Append("  selected: " + selected.name + "\n");
         var player = GameObject.FindWithTag("Player");
-        if (player != null) s.Append("  player: (" + Num(player.transform.position.x) + ", " + Num(player.transform.position.y) + ")\n");
+        if (player != null) s.Append("  player: " + Position(player) + "\n");
         return s.ToString().TrimEnd('\n');
+    }
+
+    private static string Position(GameObject go)
+    {
+        return "(" + Num(go.transform.position.x) + ", " + Num(go.transform.position.y) + ")";
     }
 
     private static string Num(float f)

@@ -330,7 +330,8 @@ namespace UnityEngine
             {
                 var rb = go.GetComponent<Rigidbody2D>();
                 if (rb == null || !rb.simulated) continue;
-                rb.velocity = rb.velocity + rb.force / rb.mass * dt;
+                var pull = rb.isKinematic ? Vector2.zero : Physics2D.gravity * rb.gravityScale;
+                rb.velocity = rb.velocity + (rb.force / rb.mass + pull) * dt;
                 rb.force = Vector2.zero;
                 if ((rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) rb.velocity.x = 0;
                 if ((rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) rb.velocity.y = 0;

@@ -26,6 +26,7 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public float time;
+        public bool playOnAwake;
         [NonSerialized] private bool playing, paused;
         [NonSerialized] private float delay = -1;
 
@@ -41,6 +42,8 @@ namespace UnityEngine
         public void UnPause() { paused = false; }
         public void Stop() { playing = false; paused = false; time = 0; delay = -1; }
         public void PlayOneShot(AudioClip clip) { oneShot = clip; }
+
+        private void Awake() { if (playOnAwake) Play(); }
 
         private void Update()
         {

@@ -15,6 +15,7 @@ namespace UnityEngine
         public Vector2 velocity;
         public float angularVelocity;
         public float mass = 1f;
+        public float gravityScale = 1f;
         public bool simulated = true;
         /// <summary>A kinematic body is moved only by its velocity; bodies stand on it as on ground.</summary>
         public bool isKinematic;
@@ -91,6 +92,9 @@ namespace UnityEngine
 
     public static class Physics2D
     {
+        /// <summary>The pull on dynamic bodies, times their gravityScale.</summary>
+        public static Vector2 gravity = new Vector2(0, -9.81f);
+
         /// <summary>The nearest collider on those layers that the segment crosses.</summary>
         public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask)
         {

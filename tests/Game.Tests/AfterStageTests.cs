@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -102,6 +101,7 @@ public class AfterStageTests
         TitleManager.isfirst = false;
         var fade = Scene.Get<Image>("Fade");
         var music = Scene.Get<AudioSource>("End_Section");
+        Assert.True(music.isPlaying);
         Scene.Frames(51);
         Assert.Equal(0.5f, fade.color.a, 1);
         Assert.Equal(1 - fade.color.a * 3 / 4, music.volume, 3);
@@ -129,26 +129,15 @@ public class AfterStageTests
     }
 
     [Fact]
-    public void FadeSampleFadesThenAsksForScene1WhichIsNotBuilt()
+    public void FadeSampleButtonFadesIntoScene1()
     {
         Scene.Menu();
-        var output = new StringWriter();
-        var console = System.Console.Out;
-        System.Console.SetOut(output);
-        try
-        {
-            Scene.Get<FadeSample>("FadeSample").FadeScene();
-            Scene.Frames(110);
-            Assert.DoesNotContain("Scene1", output.ToString());
-            Assert.NotNull(GameObject.Find("FadeManager"));
-            Scene.Frames(20);
-            Assert.Contains("Scene 'Scene1' couldn't be loaded", output.ToString());
-            Assert.Equal("Title", Scene.Name);
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
+        Scene.Click("FadeSample");
+        Scene.Frames(110);
+        Assert.Equal("Title", Scene.Name);
+        Assert.NotNull(GameObject.Find("FadeManager"));
+        Scene.Frames(20);
+        Assert.Equal("Scene1", Scene.Name);
     }
 
     [Fact]

@@ -54,6 +54,10 @@ public class BossTests
         Assert.False(starter.BossEnter);
         Assert.False(starter.tm.Event);
         Assert.Equal("BGM_Boss", StageManager.NowPlaying);
+        Scene.Frames(40, "left");
+        Scene.Frames(200, "right");
+        Assert.Equal(1, Count("Boss1(Clone)"));
+        Assert.Equal(2, Count("Kabe_tate(Clone)"));
 
         var ts = Scene.Get<Timeisstoped>("MasterObject");
         ts.StopTime = 1;

@@ -229,6 +229,18 @@ public class EnemyTests
         var turn = ruler.transform.rotation.z;
         Scene.Frames(5);
         Assert.NotEqual(turn, ruler.transform.rotation.z);
+
+        GameObject up = null;
+        for (int i = 0; i < 600 && up == null; i++)
+        {
+            Scene.Frames(1);
+            up = GameObject.Find("Jougi_Ue(Clone)");
+        }
+        var arc = up.GetComponent<Rigidbody2D>();
+        Assert.True(arc.velocity.y > 0);
+        Scene.Frames(60);
+        Assert.True(arc.velocity.y < 0);
+        Assert.True(up.transform.position.x < teacher.position.x);
     }
 
     [Fact]
@@ -281,7 +293,7 @@ public class EnemyTests
         Assert.True(pen.transform.position.y < 140);
         Scene.Frames(30);
         Assert.Equal(92, Scene.Player.GetComponent<PlayerHP>().HP);
-        Assert.Equal(Vector2.zero, pen.GetComponent<Rigidbody2D>().velocity);
+        Assert.Equal("fall", pen.GetComponent<AudioSource>().oneShot.name);
         Scene.Frames(35);
         Assert.True(pen == null);
     }

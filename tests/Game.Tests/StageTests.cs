@@ -256,10 +256,13 @@ public class StageTests
         var block = Scene.Get<Rigidbody2D>("MovingBlock");
         var balloon = Scene.Get<Rigidbody2D>("Balloon");
         var flag = Scene.Get<Animator>("Flag");
+        var enemy = GameObject.Find("Enemy").transform;
         Scene.Press("LeftShift");
         var x = block.transform.position.x;
+        var ex = enemy.position.x;
         Scene.Frames(20);
         Assert.Equal(x, block.transform.position.x, 1);
+        Assert.Equal(ex, enemy.position.x, 1);
         Assert.Equal(Vector2.zero, balloon.velocity);
         Assert.Equal(200f, balloon.mass);
         Assert.Equal(0f, flag.speed);
@@ -347,7 +350,6 @@ public class StageTests
         Scene.Load("Stage2");
         var mover = Scene.Get<MovePattern>("MoveBlock");
         var rb = mover.GetComponent<Rigidbody2D>();
-        mover.FirstMove();
         Scene.Frames(60);
         Assert.Equal(30, rb.velocity.x);
         Scene.Frames(65);
