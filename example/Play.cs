@@ -95,8 +95,8 @@ public static class Play
         {
             var text = go.GetComponent<Text>();
             var slider = go.GetComponent<Slider>();
-            if (text != null && text.enabled) s.Append("  " + go.name + ": " + text.text.Replace("\n", " ") + "\n");
             var image = go.GetComponent<Image>();
+            if (text != null && text.enabled) s.Append("  " + go.name + ": " + text.text.Replace("\n", " ") + "\n");
             if (slider != null && slider.enabled) s.Append("  " + go.name + ": " + Num(slider.value) + "/" + Num(slider.maxValue) + "\n");
             if (image != null && image.enabled && image.sprite != null) s.Append("  " + go.name + ": " + image.sprite.name + "\n");
         }
