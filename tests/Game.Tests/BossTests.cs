@@ -116,6 +116,11 @@ public class BossTests
         Assert.Equal(Scenes.BossX - 200, Scene.Player.transform.position.x, 1);
         Assert.Equal(Scenes.BossX + 100, GameObject.Find("Boss2(Clone)").transform.position.x);
         Assert.False(room.BossEnter);
+        Scene.Frames(40, "left");
+        Assert.Equal(Scenes.BossX - 222, Scene.Player.transform.position.x, 1);
+        Scene.Frames(60, "right");
+        Scene.Frames(130);
+        Assert.Equal(1, Count("Boss2(Clone)"));
 
         var platform = GameObject.Find("MoveGround");
         var rb = platform.GetComponent<Rigidbody2D>();
