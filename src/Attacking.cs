@@ -24,7 +24,9 @@ public class Attacking : MonoBehaviour
     // Update is called once per frame
     private void Update()
     {
-        if (Sprite.transform.rotation.z > -45)
+        // The swing turns until -45 degrees; rotation.z is the quaternion's part, so it is compared
+        // with that turn's.
+        if (Sprite.transform.rotation.z > Quaternion.Euler(0, 0, -45).z)
         {
             Sprite.transform.Rotate(0, 0, -550 * Time.deltaTime);
         }

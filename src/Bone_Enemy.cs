@@ -228,7 +228,6 @@ public class Bone_Enemy : MonoBehaviour
             {
                 EnemyHP -= player_attack_power;
                 StartCoroutine(DamageEffect());
-                // Flinch toggles, so a second hit during a flinch ends it early.
                 Flinch();
             }
             // Stop time is refunded on every weapon hit while time runs, even once HP is already
@@ -251,7 +250,9 @@ public class Bone_Enemy : MonoBehaviour
     {
         if (canStopAct)
         {
-            isFlinched = !isFlinched;
+            // Each hit starts a full flinch, also during one.
+            isFlinched = true;
+            FlinchFrame = StopActFrame;
         }
     }
 
@@ -265,7 +266,7 @@ public class Bone_Enemy : MonoBehaviour
             FlinchFrame--;
             if (FlinchFrame <= 0)
             {
-                Flinch();
+                isFlinched = false;
                 // The counter is refilled so the next flinch lasts the full StopActFrame.
                 FlinchFrame = StopActFrame;
                 if (ReverseAct)

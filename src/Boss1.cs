@@ -89,10 +89,12 @@ public class Boss1 : MonoBehaviour
             return;
         }
 
-        // At zero HP attacking and moving stop and the clear sequence runs instead.
+        // At zero HP attacking and moving stop and the clear sequence runs instead, once: this
+        // Update turns itself off, and the sequence's coroutines run on.
         if (EnemyHP <= 0)
         {
             StartCoroutine(StageClearCR());
+            enabled = false;
             return;
         }
 

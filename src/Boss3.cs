@@ -60,6 +60,9 @@ public class Boss3 : MonoBehaviour
 
     Vector2 nowpos;
 
+    // The running Attack2 loop, so that StopCoroutine stops that very one.
+    IEnumerator nowAttack2;
+
     void Start()
     {
             Player = GameObject.FindWithTag("Player");
@@ -69,7 +72,7 @@ public class Boss3 : MonoBehaviour
             bs = GameObject.FindWithTag("Bossarea").GetComponent<Boss3_starter>();
             StartCoroutine(Attack0());
             StartCoroutine(Attack1());
-            StartCoroutine(Attack2());
+            StartCoroutine(nowAttack2 = Attack2());
             StartCoroutine(Attack3());
             nowpos = transform.position;
 
@@ -243,8 +246,8 @@ public class Boss3 : MonoBehaviour
             {
                 yield return null;
             }
-			// StopCoroutine with a fresh Attack2() iterator does not stop the running loop.
-			StopCoroutine(Attack2());
+			// No shots during the warp: the running Attack2 loop stops until the slash.
+			StopCoroutine(nowAttack2);
 			mat.SetFloat("_Threshold", 1f);
 
 			while (Attack3timer <= Attack3Wait + 0.1f)
@@ -288,8 +291,8 @@ public class Boss3 : MonoBehaviour
             }
             GetComponent<AudioSource>().PlayOneShot(Attack3SE);
 			mat.SetFloat("_Threshold", 0f);
-		    // Each cycle starts another Attack2 loop, adding to the ones already running.
-		    StartCoroutine(Attack2());	
+		    // Shooting starts again, one Attack2 loop at a time.
+		    StartCoroutine(nowAttack2 = Attack2());	
             Attack3timer = 0;
         }
     }
@@ -341,7 +344,9 @@ public class Boss3 : MonoBehaviour
         }
         GetComponent<AudioSource>().PlayOneShot(Attack3SE);
 		mat.SetFloat("_Threshold", 0f);
-		StartCoroutine(Attack2());
+		// The loop that Start began gives way to this one, so one Attack2 loop runs.
+		StopCoroutine(nowAttack2);
+		StartCoroutine(nowAttack2 = Attack2());
 	}
 
     IEnumerator Attack4()

@@ -40,7 +40,8 @@ public class Boss3_starter : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.tag == "Player")
+        // inBoss stays set, so walking out and back in starts nothing again.
+        if (other.tag == "Player" && !inBoss)
         {
             BossEnter = true;
             Player.BossEnter = true;

@@ -17,7 +17,8 @@ public class CameraController : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if(other.tag=="Player")
+        // inBoss stays set, so a second entry schedules no second start.
+        if(other.tag=="Player" && !inBoss)
         {
             inBoss = true;
             // BossEnter stays true for the 2-second delay, and Copy freezes while it is true.

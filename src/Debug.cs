@@ -47,14 +47,15 @@ public class Debug : MonoBehaviour
             {
                 GameObject Enemy1 = Instantiate(Enemy, new Vector2(20, 10), Quaternion.identity);
             }
-            if (Input.GetKeyDown("h"))
+            // The player keys do nothing in a scene without a player, such as the title.
+            if (Input.GetKeyDown("h") && HP != null)
             {
                 // The bar is updated by hand because HP is written directly instead of going
                 // through Damage.
                 HP.HP += 100;
                 HP.HPbar.value = HP.HP;
             }
-            if (Input.GetKeyDown("j"))
+            if (Input.GetKeyDown("j") && HP != null)
             {
                 HP.Damage(100);
             }
@@ -99,11 +100,11 @@ public class Debug : MonoBehaviour
                 targetCamera.SetActive(false);
                 mainCamera.SetActive(true);
             }
-            if (Input.GetKeyDown("b"))
+            if (Input.GetKeyDown("b") && HP != null)
             {
                 GameObject.FindWithTag("Player").transform.position = GameObject.FindWithTag("Bossarea").transform.position;
             }
-            if (Input.GetKeyDown("9"))
+            if (Input.GetKeyDown("9") && HP != null)
             {
                 GameObject.FindWithTag("Player").transform.position = Warp;
             }
@@ -145,7 +146,7 @@ public class Debug : MonoBehaviour
             {
                 InputSystem.TypeA = !InputSystem.TypeA;
             }
-            if(Input.GetKeyDown("n"))
+            if(Input.GetKeyDown("n") && HP != null)
             {
                 // If hoge is above -0.1, this forces invincibility by setting hoge to -500.
                 // Otherwise it sets hoge to Mutekijikan.

@@ -28,10 +28,12 @@ public class Enemy : MonoBehaviour
     {
         if (!timeStopper.stopped)
         {
-            // If isOn stays true over several frames, the direction flips every frame.
+            // A contact turns the enemy once; the sensor sets isOn again only at a later physics
+            // step that still finds it touching.
             if(checkCollision.isOn)
             {
                 rightTleftF = !rightTleftF;
+                checkCollision.isOn = false;
             }
             float xVector=-1;
             if(rightTleftF)

@@ -259,7 +259,6 @@ public class Enemy_Sample : MonoBehaviour
                 // Damage equals the player's attack power, so HP may go below zero.
                 EnemyHP -= player_attack_power;    //Hpを攻撃力分減らして
                 StartCoroutine(DamageEffect());    //当たったことを知らせるためダメージを受けた時の点滅関数を実行
-                // Flinch toggles, so a hit during a flinch ends it early instead of extending it.
                 Flinch();                   //ひるみ状態を取る
             }
 
@@ -290,8 +289,9 @@ public class Enemy_Sample : MonoBehaviour
     {
         if (canStopAct)
         {
-            // Toggled rather than set, so callers must pair each start with one end.
-            isFlinched = !isFlinched;       //ひるみ状態を反転
+            // Each hit starts a full flinch, also during one.
+            isFlinched = true;       //ひるみ状態に
+            FlinchFrame = StopActFrame;
         }
 
     }
@@ -305,7 +305,7 @@ public class Enemy_Sample : MonoBehaviour
 
             if (FlinchFrame <= 0)
             {
-                Flinch();
+                isFlinched = false;
                 // Reset after each flinch so the next one lasts the full StopActFrame.
                 FlinchFrame = StopActFrame;
                 if (ReverseAct)

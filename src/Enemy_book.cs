@@ -206,7 +206,6 @@ public class Enemy_book : MonoBehaviour
             if (!muteki)
             {
                 EnemyHP -= player_attack_power;     //Hpを攻撃力分減らして
-                // Flinch toggles, so a second hit while flinched ends the flinch.
                 Flinch();                   //ひるみ状態を取る
                 StartCoroutine(DamageEffect());    //当たったことを知らせるためダメージを受けた時の点滅関数を実行
 
@@ -237,7 +236,9 @@ public class Enemy_book : MonoBehaviour
     {
         if (canStopAct)
         {
-            isFlinched = !isFlinched;       //ひるみ状態を反転
+            // Each hit starts a full flinch, also during one.
+            isFlinched = true;       //ひるみ状態に
+            FlinchFrame = StopActFrame;
         }
     }
 
@@ -249,7 +250,7 @@ public class Enemy_book : MonoBehaviour
 
             if (FlinchFrame <= 0)
             {
-                Flinch();
+                isFlinched = false;
                 // Resets z to 0 when a flinch ends, keeping the body on the 2D plane.
                 transform.position = new Vector3(transform.position.x, transform.position.y, 0);
                 FlinchFrame = StopActFrame;

@@ -16,7 +16,11 @@ public class Enemycollision : MonoBehaviour
     }
     void OnTriggerExit2D(Collider2D collision)
     {
-        // Any exit clears the flag, even if another collider still overlaps.
-        isOn = false; 
+        // The player or a weapon leaving clears nothing, as they set nothing; any other exit
+        // clears the flag, even if another collider still overlaps.
+        if (collision.tag != "Player" && collision.tag != "Weapon")
+        {
+            isOn = false; 
+        }
     }
 }

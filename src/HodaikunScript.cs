@@ -177,10 +177,10 @@ public class HodaikunScript : MonoBehaviour
 
     private void AttackUpdate()
     {
-        // Fires every WaitTime seconds, even while the last shot is still out; Fire then
-        // relaunches the same object.
+        // Fires every WaitTime seconds, but only once the last shot is back under the turret:
+        // ShotStop reattaches it after its impact wait.
         huga += Time.deltaTime;
-        if(huga >= WaitTime)
+        if(huga >= WaitTime && HodaiFire.transform.parent == transform)
         {
 
             hfs.Fire();

@@ -131,6 +131,10 @@ public class Imitate_Enemy : MonoBehaviour
         if(rb.velocity.y == 0){
             rb.velocity = new Vector2(-player_rb.velocity.x,-gravity);
         } 
+        // A flinched enemy stops mirroring and only falls.
+        if(isFlinched){
+            rb.velocity = new Vector2(0,-gravity);
+        }
         // Facing follows the horizontal direction. At zero speed the last facing is kept.
         if (rb.velocity.x > 0) {
             gameObject.transform.localScale = new Vector3(1,1,1);
@@ -204,8 +208,11 @@ public class Imitate_Enemy : MonoBehaviour
     }
     
     private void Flinch(){
-        // Flinch toggles the flag, so a second hit during a flinch ends it early.
-        if(canStopAct) isFlinched = !isFlinched;
+        // Each hit starts a full flinch, also during one.
+        if(canStopAct){
+            isFlinched = true;
+            FlinchFrame = StopActFrame;
+        }
     }
 
     /// <summary>
@@ -216,7 +223,7 @@ public class Imitate_Enemy : MonoBehaviour
         if(isFlinched){
             FlinchFrame--;
             if(FlinchFrame <= 0) {
-                Flinch();
+                isFlinched = false;
                 FlinchFrame = StopActFrame;
                 if(ReverseAct) Move_Reverse();
             }

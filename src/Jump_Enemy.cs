@@ -152,6 +152,7 @@ public class Jump_Enemy : MonoBehaviour
     void Move_Reverse(){
         isRight = !isRight;
         RunTime = 0;
+        isOn = false;
     }
 
     void AttackUpdate(){
@@ -163,8 +164,7 @@ public class Jump_Enemy : MonoBehaviour
         if(collision.gameObject.tag == "Player" && !ts.stopped){
             player_HP.Damage(Damage);
             isOn = true;
-            // Contact both reverses here and sets isOn, which reverses again on the next
-            // MoveUpdate. The two flips cancel out.
+            // Reverses here; Move_Reverse clears isOn so MoveUpdate does not turn again.
             Move_Reverse();
         }
         
@@ -202,19 +202,21 @@ public class Jump_Enemy : MonoBehaviour
     }
 
     void OnTriggerStay2D(Collider2D collider){
-        // Standing inside a ground trigger keeps isOn set, so MoveUpdate reverses every frame
-        // while the overlap lasts.
-        if(collider.tag == "Ground"){
-            isOn = true;
-        }
+        // Only entering a ground trigger turns the enemy, so it can walk out of one.
     }
 
     void OnTriggerExit2D(Collider2D collider){
         isOn = false;
     }
     
+    /// <summary>
+    /// Each hit starts a full flinch, also during one.
+    /// </summary>
     private void Flinch(){
-        if(canStopAct) isFlinched = !isFlinched;
+        if(canStopAct){
+            isFlinched = true;
+            FlinchFrame = StopActFrame;
+        }
     }
 
     /// <summary>
@@ -225,7 +227,7 @@ public class Jump_Enemy : MonoBehaviour
         if(isFlinched){
             FlinchFrame--;
             if(FlinchFrame <= 0) {
-                Flinch();
+                isFlinched = false;
                 FlinchFrame = StopActFrame;
                 if(ReverseAct) Move_Reverse();
             }

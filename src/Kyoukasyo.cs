@@ -18,8 +18,8 @@ public class Kyoukasyo : MonoBehaviour
         rb = GetComponent<Rigidbody2D>();
         // An int-overload Range gives whole degrees from 60 to 149; the upper bound is excluded.
         float r = Random.Range(60,150);
-        // Initial speed is always 250 units/s; only the direction is random.
-        rb.velocity = new Vector2(Mathf.Cos(r * Mathf.Deg2Rad),Mathf.Sin(r * Mathf.Deg2Rad)) * 250f;
+        // Initial speed is always ShotSpeed; only the direction is random.
+        rb.velocity = new Vector2(Mathf.Cos(r * Mathf.Deg2Rad),Mathf.Sin(r * Mathf.Deg2Rad)) * ShotSpeed;
         player_HP = GameObject.FindWithTag ("Player").GetComponent<PlayerHP>();
         Destroy (this.gameObject,5f);
     }

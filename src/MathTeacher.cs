@@ -161,9 +161,9 @@ public class MathTeacher : MonoBehaviour
         }
         
         if(isFlinched){
-            // xVector is zeroed, and Move_Reverse then multiplies 0, so after a flinch the enemy
-            // stays still until something else changes xVector.
-            xVector = 0;
+            // A flinched enemy only falls; xVector keeps the walking direction for after it.
+            rb.velocity = new Vector2(0,-gravity);
+            return;
         }
         
 
@@ -232,18 +232,22 @@ public class MathTeacher : MonoBehaviour
         isOn = false;
     }
     
+    /// <summary>
+    /// Each hit starts a full flinch, also during one.
+    /// </summary>
     private void Flinch(){
-        if(canStopAct) isFlinched = !isFlinched;
+        if(canStopAct){
+            isFlinched = true;
+            FlinchFrame = StopActFrame;
+        }
     }
 
     private void Flinch_Frame_Management(){
         if(isFlinched){
             FlinchFrame--;
             if(FlinchFrame <= 0) {
-                Flinch();
+                isFlinched = false;
                 FlinchFrame = StopActFrame;
-                // With ReverseAct, reversing right after a flinch flips xVector, which may be 0 at
-                // that point.
                 if(ReverseAct) Move_Reverse();
             }
         }

@@ -49,7 +49,9 @@ public class New_Enemy : MonoBehaviour
     void FixedUpdate () {
         if(!timeStopper.stopped){
 
-            if (sr.isVisible || nonVisibleAct) {
+            // A renderer that the blink turned off reports invisible too, so it counts as seen
+            // and is turned on again here.
+            if (sr.isVisible || nonVisibleAct || !sr.enabled) {
                 // The direction flips on every physics step while contact lasts. An even number of
                 // steps leaves the direction unchanged.
                 if(checkCollision.isOn) rightTleftF = !rightTleftF;
@@ -86,7 +88,7 @@ public class New_Enemy : MonoBehaviour
                 // rather than the frame rate.
                 FlinchTime--;
                 if(FlinchTime <= 0){
-                    Flinch();
+                    isFlinched = false;
                     FlinchTime = StopActTime;
                     if(ReverseAct) rightTleftF = !rightTleftF;
                 }
@@ -101,11 +103,12 @@ public class New_Enemy : MonoBehaviour
         }
     }
     /// <summary>
-    /// This is a toggle, so a hit during a flinch ends it.
+    /// Each hit starts a full flinch, also during one.
     /// </summary>
     public void Flinch(){
         if(StopAct){
-            isFlinched = !isFlinched;
+            isFlinched = true;
+            FlinchTime = StopActTime;
             UnityEngine.Debug.Log("Flinch now");
         }
     }

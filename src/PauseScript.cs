@@ -38,6 +38,8 @@ public class PauseScript : MonoBehaviour
                 audioMixer.GetFloat("Mastervol",out Sound);
                 // Lowers master volume by 10 (dB) while paused.
                 audioMixer.SetFloat("Mastervol",Sound-10);
+                // The player reads no keys while paused.
+                PlayerSc.enabled = false;
             }
             else if (Time.timeScale == 0)
             {
@@ -45,6 +47,8 @@ public class PauseScript : MonoBehaviour
                 pauseUI.SetActive(false);
                 // Uses the value saved when pausing.
                 audioMixer.SetFloat("Mastervol", Sound);
+                // A player who died before the pause stays stopped.
+                PlayerSc.enabled = PlayerSc.GetComponent<PlayerHP>().HP > 0;
             }
 
 

@@ -50,8 +50,9 @@ public class ShotScript : MonoBehaviour
             StartCoroutine(ShotStop());
         }
 
-        // isActive turns on only a frame after Fire shows the sprite.
-        if(sr.enabled && !isActive)
+        // isActive turns on only a frame after Fire shows the sprite, and not again in
+        // ShotStop's impact wait, where the collider is already off.
+        if(sr.enabled && Collider.enabled && !isActive)
         {
             isActive=true;
         }

@@ -105,6 +105,8 @@ public class Teki : MonoBehaviour
 
             // Restored to solid every unstopped frame, undoing the trigger set while stopped.
             col.isTrigger = false;  //敵の当たり判定をfalseに
+            // The freeze of a stop ends when time runs; rotation stays locked.
+            rb.constraints = RigidbodyConstraints2D.FreezeRotation;
 
             if (sr.isVisible)   //画面内のとき
             {
@@ -132,8 +134,6 @@ public class Teki : MonoBehaviour
         else if (ts.stopped == true)  //停止しているとき
         {
             rb.velocity = new Vector3(0, 0, 0); //敵の速度を止める
-            // FreezeAll is never cleared in this class, so the enemy stays constrained after time
-            // resumes.
             rb.constraints = RigidbodyConstraints2D.FreezeAll;   //敵の座標と回転を固定
             // As a trigger the player can pass through the frozen enemy.
             col.isTrigger = true;   //敵のトリガーをtrueに

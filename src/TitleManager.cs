@@ -96,6 +96,7 @@ public class TitleManager : MonoBehaviour
         }else
         {
             debugcheck.gameObject.SetActive(false);
+            video.playbackSpeed = 1;
         }
     }
 

@@ -30,13 +30,15 @@ public class Yudou : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // Once period has run out the homing ends and the flight goes straight on.
+        if (period <= 0f) return;
         acceleration = Vector3.zero;
         Vector3 positionInterval = target.position - transform.position;
         // Acceleration that would reach the target in `period` seconds from the current velocity.
         acceleration += (positionInterval - velocity * period) * 2 / (period * period);
 
         // Shrinks by deltaTime squared, about 0.00028 per frame at 60 fps, so homing tightens very
-        // slowly; nothing here keeps it above zero.
+        // slowly.
         period -= Time.deltaTime * Time.deltaTime;
 
         velocity += acceleration * Time.deltaTime;

@@ -47,6 +47,7 @@ namespace UnityEngine
     {
         public float x, y, z, w;
         public static Quaternion identity { get { return new Quaternion { w = 1 }; } }
+        public static Quaternion Euler(float x, float y, float z) { return AboutZ(z); }
         internal static Quaternion AboutZ(float degrees)
         {
             float h = degrees * Mathf.Deg2Rad / 2;

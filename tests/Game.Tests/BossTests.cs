@@ -73,7 +73,12 @@ public class BossTests
         Scene.Frames(2);
         Assert.Equal(0, boss.transform.childCount);
         Assert.False(boss.GetComponent<Rigidbody2D>().simulated);
-        Scene.Frames(50);
+        // The field is cleared once: an enemy that comes after stays.
+        Debug.isDebug = true;
+        Scene.Press("e");
+        Scene.Frames(2);
+        Assert.NotNull(GameObject.Find("New_Enemy(Clone)"));
+        Scene.Frames(46);
         Assert.Equal("Result", Scene.Name);
     }
 
@@ -188,6 +193,39 @@ public class BossTests
         Assert.Equal(0, boss3.EnemyHP);
         Scene.Frames(200);
         Assert.Equal("Result", Scene.Name);
+    }
+
+    [Fact]
+    public void Stage3BossHoldsItsShotsThroughTheWarp()
+    {
+        Scene.Load("Stage3");
+        StageManager.Boss3Entered = true;
+        Scene.PlaceAt(Scenes.BossX - 15);
+        Scene.Player.GetComponent<PlayerHP>().HP = 1000;
+        Scene.Frames(100);
+        var boss = GameObject.FindWithTag("Boss").GetComponent<Boss3>();
+        for (int i = 0; i < 600 && Scene.Field<float>(boss, "Attack3timer") <= 6; i++) Scene.Frames(1);
+        var before = Host.Objects().FindAll(o => o.name == "Tama(Clone)");
+        Scene.Frames(25);
+        Assert.Empty(Host.Objects().FindAll(o => o.name == "Tama(Clone)" && !before.Contains(o)));
+        Scene.Frames(10);
+        Assert.NotEmpty(Host.Objects().FindAll(o => o.name == "Tama(Clone)" && !before.Contains(o)));
+    }
+
+    [Fact]
+    public void BossRoomsStartOnceWhenThePlayerComesBackIn()
+    {
+        foreach (var (stage, name, wait) in new[] { ("Stage1", "Boss1(Clone)", 500), ("Stage2", "Boss2(Clone)", 60), ("Stage3", "Boss3(Clone)", 500) })
+        {
+            EnterBossRoom(stage);
+            Scene.Player.GetComponent<PlayerHP>().HP = 1000;
+            Scene.Frames(wait);
+            Scene.PlaceAt(Scenes.BossX - 400);
+            Scene.PlaceAt(Scenes.BossX - 15);
+            Scene.Frames(200);
+            Assert.Equal(1, Count(name));
+            Assert.False(Scene.Player.GetComponent<Player>().BossEnter);
+        }
     }
 
     [Fact]

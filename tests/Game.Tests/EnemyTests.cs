@@ -16,6 +16,22 @@ public class EnemyTests
         Scene.Frames(150);
         Assert.Equal(-1, enemy.localScale.x);
         Assert.Equal(30, Vx("Enemy"));
+
+        // One turn at the fence, whichever frames the physics steps fall in.
+        for (int k = 0; k < 12; k++)
+        {
+            Scene.Load("Stage1");
+            enemy = GameObject.Find("Enemy").transform;
+            enemy.position = new Vector3(560 + k * 0.25f, enemy.position.y, 0);
+            int turns = 0;
+            for (int i = 0; i < 200; i++)
+            {
+                float facing = enemy.localScale.x;
+                Scene.Frames(1);
+                if (enemy.localScale.x != facing) turns++;
+            }
+            Assert.Equal(1, turns);
+        }
     }
 
     [Fact]
@@ -36,6 +52,8 @@ public class EnemyTests
         Assert.Equal(1, enemy.GetComponent<EnemyHP>().HP);
         Assert.True(Scene.Field<bool>(enemy.GetComponent<New_Enemy>(), "isFlinched"));
         Scene.Frames(30);
+        Assert.True(enemy.GetComponent<SpriteRenderer>().enabled);
+        Assert.NotEqual(0, enemy.GetComponent<Rigidbody2D>().velocity.x);
         enemy.transform.position = Scene.Player.transform.position + new Vector3(30, 12, 0);
         Scene.Press("z");
         Scene.Frames(2);
@@ -166,6 +184,14 @@ public class EnemyTests
         Assert.True(rb.velocity.y < vy);
         Scene.Frames(100);
         Assert.Equal("Hodaikun", fire.parent.name);
+
+        // A short wait fires again only when the shot is back, not from mid-air.
+        GameObject.Find("Hodaikun").GetComponent<HodaikunScript>().WaitTime = 0.3f;
+        for (int i = 0; i < 60 && fire.parent != null; i++) Scene.Frames(1);
+        vy = rb.velocity.y;
+        Scene.Frames(30);
+        Assert.Null(fire.parent);
+        Assert.True(rb.velocity.y < vy - 80);
     }
 
     [Fact]
@@ -199,6 +225,23 @@ public class EnemyTests
         Scene.Frames(30);
         Assert.NotEqual(first, rb.velocity.y);
         Assert.True(rb.transform.position.x < 1100);
+
+        // Running into the player turns it round.
+        Scene.PlaceAt(rb.transform.position.x - 25);
+        Scene.Frames(12);
+        Assert.Equal(30, rb.velocity.x);
+
+        // Inside a ground trigger it turns once and walks out.
+        Scene.Load("Stage2");
+        Scene.PlaceAt(950);
+        rb = Scene.Get<Rigidbody2D>("Jump_Enemy");
+        var zone = new GameObject("Zone") { tag = "Ground" };
+        zone.transform.position = rb.transform.position;
+        var box = zone.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(60, 60);
+        box.isTrigger = true;
+        Scene.Frames(90);
+        Assert.True(System.Math.Abs(rb.transform.position.x - zone.transform.position.x) > 42);
     }
 
     [Fact]
@@ -241,6 +284,24 @@ public class EnemyTests
         Scene.Frames(60);
         Assert.True(arc.velocity.y < 0);
         Assert.True(up.transform.position.x < teacher.position.x);
+    }
+
+    [Fact]
+    public void MathTeacherFlinchesWhenHitThenWalksOn()
+    {
+        Scene.Load("Stage2");
+        Scene.PlaceAt(1950);
+        var teacher = Scene.Get<MathTeacher>("MathTeacher");
+        teacher.canStopAct = true;
+        teacher.StopActFrame = 20;
+        teacher.AttackWait = 100;
+        Scene.Frames(30);
+        Scene.PlaceAt(teacher.transform.position.x - 30);
+        Scene.Press("z");
+        Scene.Frames(2);
+        Assert.Equal(0, Vx("MathTeacher"));
+        Scene.Frames(30);
+        Assert.NotEqual(0, Vx("MathTeacher"));
     }
 
     [Fact]

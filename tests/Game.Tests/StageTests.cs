@@ -117,6 +117,9 @@ public class StageTests
         Assert.Equal(24, weapon.transform.position.x, 1);
         Scene.Frames(5, "right");
         Assert.Equal(0, Scene.Player.transform.position.x, 1);
+        // The swing turns to -45 degrees and stops there.
+        Scene.Frames(3);
+        Assert.InRange(weapon.transform.GetChild(0).rotation.z, Quaternion.Euler(0, 0, -55).z, Quaternion.Euler(0, 0, -45).z);
         Scene.Press("z");
         Assert.Single(GameObject.FindGameObjectsWithTag("Weapon"));
         Scene.Frames(10);
@@ -278,14 +281,22 @@ public class StageTests
     public void PauseStopsTimeShowsItsUiAndLowersTheVolume()
     {
         Scene.Load("Stage1");
+        Scene.Frames(40);
         Scene.Press("p");
         Assert.Equal(0f, Time.timeScale);
         Assert.NotNull(GameObject.Find("PauseUI"));
         Scenes.Mixer.GetFloat("Mastervol", out var paused);
         Assert.Equal(-10f, paused);
         Assert.Equal("300", Scene.Text("TimeText"));
+        // The player takes no keys while paused.
+        Scene.Press("z");
+        Scene.Frames(2, "left");
+        Assert.Null(GameObject.FindWithTag("Weapon"));
+        Assert.True(Scene.Player.GetComponent<Player>().isRight);
         Scene.Press("p");
         Assert.Equal(1f, Time.timeScale);
+        Scene.Press("z");
+        Assert.NotNull(GameObject.FindWithTag("Weapon"));
         Assert.Null(GameObject.Find("PauseUI"));
         Scenes.Mixer.GetFloat("Mastervol", out var back);
         Assert.Equal(0f, back);
