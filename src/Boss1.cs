@@ -57,7 +57,7 @@ public class Boss1 : MonoBehaviour
     private float minSpeed;
     private float maxSpeed;
     private float Omega;
-    private float hoge;
+    private float moveTime;
 
     void Start()
     {
@@ -188,11 +188,11 @@ public class Boss1 : MonoBehaviour
 
     void MoveUpdate()
     {
-        hoge += Time.deltaTime;
+        moveTime += Time.deltaTime;
 
         // Integrated, these speeds trace an ellipse with half-axes Tate*Ratio across and Tate up,
         // plus a wobble of speed Bure at Keisu times the frequency.
-        rb.velocity = new Vector2(maxSpeed * Mathf.Sin(Omega * hoge) + Bure * Mathf.Sin(Omega * hoge * Keisu), minSpeed * Mathf.Cos(Omega * hoge) + Bure * Mathf.Cos(Omega * hoge * Keisu));
+        rb.velocity = new Vector2(maxSpeed * Mathf.Sin(Omega * moveTime) + Bure * Mathf.Sin(Omega * moveTime * Keisu), minSpeed * Mathf.Cos(Omega * moveTime) + Bure * Mathf.Cos(Omega * moveTime * Keisu));
     }
 
     IEnumerator StageClearCR()

@@ -54,7 +54,7 @@ public class Boss3 : MonoBehaviour
 
     float Omega;
 
-    float hoge;
+    float moveTime;
 
     bool isRight;
 
@@ -161,10 +161,10 @@ public class Boss3 : MonoBehaviour
 
     void MoveUpdate()
     {
-        hoge = hoge + Time.deltaTime;
-        if (hoge >= 2f)
+        moveTime = moveTime + Time.deltaTime;
+        if (moveTime >= 2f)
         {
-            hoge = 0f;
+            moveTime = 0f;
         }
 
         if (Player.transform.position.x - transform.position.x > 0f)
@@ -217,8 +217,8 @@ public class Boss3 : MonoBehaviour
             {
                 yield return null;
             }
-            GameObject Whoge = Instantiate(Tama, new Vector2(transform.position.x, transform.position.y), Quaternion.identity);
-            Whoge.GetComponent<Tama>().theta = theta;
+            GameObject shot = Instantiate(Tama, new Vector2(transform.position.x, transform.position.y), Quaternion.identity);
+            shot.GetComponent<Tama>().theta = theta;
             GetComponent<AudioSource>().PlayOneShot(Attack2SE);
             Attack2timer = 0;
 
@@ -226,10 +226,10 @@ public class Boss3 : MonoBehaviour
             // at a fifth of the wait, so shots come 20% sooner.
             if (oko)
             {
-                GameObject Whoge2 = Instantiate(Tama, new Vector2(transform.position.x, transform.position.y), Quaternion.identity);
-                GameObject Whoge3 = Instantiate(Tama, new Vector2(transform.position.x, transform.position.y), Quaternion.identity);
-                Whoge2.GetComponent<Tama>().theta = theta + 120f;
-                Whoge3.GetComponent<Tama>().theta = theta - 120f;
+                GameObject shotPlus = Instantiate(Tama, new Vector2(transform.position.x, transform.position.y), Quaternion.identity);
+                GameObject shotMinus = Instantiate(Tama, new Vector2(transform.position.x, transform.position.y), Quaternion.identity);
+                shotPlus.GetComponent<Tama>().theta = theta + 120f;
+                shotMinus.GetComponent<Tama>().theta = theta - 120f;
                 GetComponent<AudioSource>().PlayOneShot(Attack2SE);
                 Attack2timer = (Attack2Wait / 5);
             }
@@ -285,9 +285,9 @@ public class Boss3 : MonoBehaviour
             }
             else
             {
-                GameObject Why = Instantiate(Weapon, new Vector3(transform.position.x - 2f, transform.position.y - 10f, -1f), Quaternion.identity);
-                Why.transform.Rotate(0f, 0f, 180f);
-                Why.transform.parent = transform;
+                GameObject Wpn = Instantiate(Weapon, new Vector3(transform.position.x - 2f, transform.position.y - 10f, -1f), Quaternion.identity);
+                Wpn.transform.Rotate(0f, 0f, 180f);
+                Wpn.transform.parent = transform;
             }
             GetComponent<AudioSource>().PlayOneShot(Attack3SE);
 			mat.SetFloat("_Threshold", 0f);
@@ -338,9 +338,9 @@ public class Boss3 : MonoBehaviour
         }
         else
         {
-            GameObject Why = Instantiate(Weapon, new Vector3(transform.position.x - 2f, transform.position.y - 10f, -1f), Quaternion.identity);
-            Why.transform.Rotate(0f, 0f, 180f);
-            Why.transform.parent = transform;
+            GameObject Wpn = Instantiate(Weapon, new Vector3(transform.position.x - 2f, transform.position.y - 10f, -1f), Quaternion.identity);
+            Wpn.transform.Rotate(0f, 0f, 180f);
+            Wpn.transform.parent = transform;
         }
         GetComponent<AudioSource>().PlayOneShot(Attack3SE);
 		mat.SetFloat("_Threshold", 0f);

@@ -41,7 +41,7 @@ public class Copy : MonoBehaviour
     private float minSpeed;
     private float maxSpeed;
     private float Omega;
-    private float hoge;
+    private float lifeTime;
     private bool Saisho = true;
     private bool isRight;
     private Vector2 nowpos;
@@ -93,13 +93,13 @@ public class Copy : MonoBehaviour
         if (col.tag == "Weapon")
         {
             // A hit during time stop does no damage. It moves the helper to a random spot around
-            // the boss area and resets its lifetime counter hoge.
+            // the boss area and resets its lifetime counter.
             if (ts.stopped)
             {
                 // The int Range upper bound is exclusive, so the x offset is -240..239 and the y
                 // offset is -100..119.
                 transform.position = bs.gameObject.transform.position + new Vector3(Random.Range(-240, 240), Random.Range(-100, 120), 0);
-                hoge = 0;
+                lifeTime = 0;
             }
             else
             {
@@ -132,11 +132,11 @@ public class Copy : MonoBehaviour
         {
             Attack2timer += Time.deltaTime;
             Attack3timer += Time.deltaTime;
-            // hoge is the helper's lifetime. After 11.9 seconds of running time it removes itself,
+            // After 11.9 seconds of running time in lifeTime the helper removes itself,
             // and a hit during time stop sets it back to zero.
-            hoge += Time.deltaTime;
+            lifeTime += Time.deltaTime;
         }
-        if (hoge >= 11.9f)
+        if (lifeTime >= 11.9f)
         {
             Destroy(gameObject);
         }
@@ -161,16 +161,16 @@ public class Copy : MonoBehaviour
         // Timers pause during time stop, so shots pause too. Each shot adds 10 degrees to theta,
         // so 36 shots make a full turn.
         while (Attack2timer <= Attack2Wait) { yield return null; }
-        GameObject Tamagen = Instantiate(Tama, new Vector2(this.transform.position.x, this.transform.position.y), Quaternion.identity);
-        Tamagen.GetComponent<Tama>().theta = theta;
+        GameObject firstShot = Instantiate(Tama, new Vector2(this.transform.position.x, this.transform.position.y), Quaternion.identity);
+        firstShot.GetComponent<Tama>().theta = theta;
         Attack2timer = 0;
         theta += 10f;
 
         while (true)
         {
             while (Attack2timer <= Attack2Wait) { yield return null; }
-            GameObject Tamage = Instantiate(Tama, new Vector2(this.transform.position.x, this.transform.position.y), Quaternion.identity);
-            Tamage.GetComponent<Tama>().theta = theta;
+            GameObject shot = Instantiate(Tama, new Vector2(this.transform.position.x, this.transform.position.y), Quaternion.identity);
+            shot.GetComponent<Tama>().theta = theta;
             Attack2timer = 0;
             theta += 10f;
         }

@@ -10,7 +10,7 @@ public class Enemy2 : MonoBehaviour
     
     //編集可能
     public float speed;
-    private int hugo=1;
+    private int direction=1;
     private Timeisstoped timeStopper;
     private float time;
     // Start is called before the first frame update
@@ -25,14 +25,14 @@ public class Enemy2 : MonoBehaviour
         time += Time.deltaTime;
         if (time <= 2)
         {
-            GetComponent<Rigidbody2D>().velocity = new Vector2(speed * hugo, 0);
+            GetComponent<Rigidbody2D>().velocity = new Vector2(speed * direction, 0);
         }
         else if (time >= 2)
         {
             // On the frame the timer passes 2 s, only the direction flips, so the old velocity
             // carries over for that one frame.
             time = 0;
-            hugo *= -1;
+            direction *= -1;
         }
 
 

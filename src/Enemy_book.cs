@@ -65,7 +65,7 @@ public class Enemy_book : MonoBehaviour
     private float RunTime;          //歩き続けてだ時間
     private bool isRight;           //右向いてるか
 
-    private float hoge;             //上下移動用の経過時間
+    private float moveTime;         //上下移動用の経過時間
     /// <summary>
     /// Set only by Tenmetsu, which nothing here starts, so hits currently always land.
     /// </summary>
@@ -128,8 +128,8 @@ public class Enemy_book : MonoBehaviour
             {
                 if (!nonVisibleAct)
                 {
-                    // Off screen without nonVisibleAct the body sleeps, yet hoge holds and resumes
-                    // the bob where it left off.
+                    // Off screen without nonVisibleAct the body sleeps, yet moveTime holds and
+                    // resumes the bob where it left off.
                     rb.Sleep();
                 }
                 else if (nonVisibleAct)
@@ -166,11 +166,11 @@ public class Enemy_book : MonoBehaviour
     {
         if (!ts.stopped)
         {
-            hoge += Time.deltaTime;
+            moveTime += Time.deltaTime;
         }
-        // Vertical speed is sin(2·hoge)·RunSpeed, a full cycle every π seconds; e.g. RunSpeed 2
+        // Vertical speed is sin(2·moveTime)·RunSpeed, a full cycle every π seconds; e.g. RunSpeed 2
         // gives speeds between −2 and 2.
-        float v = Mathf.Sin(hoge * 2);
+        float v = Mathf.Sin(moveTime * 2);
         // No horizontal speed, so isRight and Move_Reverse do not change the motion.
         rb.velocity = new Vector2(0.0f, v * RunSpeed);
     }

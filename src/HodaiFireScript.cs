@@ -96,14 +96,14 @@ public class HodaiFireScript : MonoBehaviour
         rb.velocity = Vector3.zero;
         Collider.enabled = false;
         anim.Play("Base Layer.MoaiShot");
-        float hoge = 0f;
+        float elapsed = 0f;
         isActive = false;
         // Holds for 0.14 s of unstopped time so the impact animation can play.
-        while (hoge < 0.14f)
+        while (elapsed < 0.14f)
         {
             if (!ts.stopped)
             {
-                hoge += Time.deltaTime;
+                elapsed += Time.deltaTime;
             }
             yield return null;
         }

@@ -79,7 +79,7 @@ public class MathTeacher : MonoBehaviour
     private int xVector = -1;
     bool isAtacking;
     Vector3 SavedSpeed;
-    float hogehoge;
+    float AttackTimer;
     bool isOn;
     void Start()
     {
@@ -179,9 +179,9 @@ public class MathTeacher : MonoBehaviour
     void AttackUpdate(){
         // The attack timer pauses during an attack, so attacks start AttackWait seconds after the
         // previous one ended.
-        if(!isAtacking) hogehoge += Time.deltaTime;
-        if(hogehoge >= AttackWait){
-            hogehoge = 0;
+        if(!isAtacking) AttackTimer += Time.deltaTime;
+        if(AttackTimer >= AttackWait){
+            AttackTimer = 0;
             StartCoroutine(AttackCoroutine());
         }
        

@@ -10,21 +10,21 @@ public class Scroll : MonoBehaviour
     private Transform MainCam;
     [Header("カメラに対する速度の比"),SerializeField]
     private float keisu;
-    private float hoge;
+    private float lastCamX;
 
     // Start is called before the first frame update
     void Start()
     {
-        hoge = MainCam.position.x;
+        lastCamX = MainCam.position.x;
     }
 
     // Update is called once per frame
     void Update()
     {
-        if(hoge != MainCam.position.x)
+        if(lastCamX != MainCam.position.x)
         {
-            transform.Translate((MainCam.position.x - hoge) * keisu, 0, 0);
+            transform.Translate((MainCam.position.x - lastCamX) * keisu, 0, 0);
         }
-        hoge = MainCam.position.x;
+        lastCamX = MainCam.position.x;
     }
 }

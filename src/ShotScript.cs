@@ -99,14 +99,14 @@ public class ShotScript : MonoBehaviour
         rb.velocity = Vector3.zero;
         Collider.enabled = false;
         anim.Play("Base Layer.MoaiShot");
-        float hoge = 0;
+        float elapsed = 0;
         if (Enemy == null)
         {
-            while (hoge < 0.14f)
+            while (elapsed < 0.14f)
             {
                 if (!ts.stopped)
                 {
-                    hoge += Time.deltaTime;
+                    elapsed += Time.deltaTime;
                 }
                 yield return null;
             }
@@ -117,11 +117,11 @@ public class ShotScript : MonoBehaviour
             // Cleared at once so Update does not start this coroutine again each frame while the
             // shot is off screen.
             isActive = false;
-            while (hoge < 0.14f)
+            while (elapsed < 0.14f)
             {
                 if (!ts.stopped)
                 {
-                    hoge += Time.deltaTime;
+                    elapsed += Time.deltaTime;
                 }
                 yield return null;
             }
