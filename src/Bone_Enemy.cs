@@ -183,7 +183,7 @@ public class Bone_Enemy : MonoBehaviour
         {
             GetComponent<Animator>().Play("Base Layer.throw");
             // The thrown weapon spawns 30 units above the enemy.
-            GameObject attack = Instantiate(Weapon, new Vector3(this.transform.position.x, this.transform.position.y + 30, 0), Quaternion.identity);
+            Instantiate(Weapon, new Vector3(this.transform.position.x, this.transform.position.y + 30, 0), Quaternion.identity);
             GetComponent<AudioSource>().PlayOneShot(attackSE);
             AttackWait = 0;
         }

@@ -92,10 +92,10 @@ public class Boss1_starter : MonoBehaviour
         yield return new WaitForSeconds(2f);
 
         //壁生成
-        var wall1 = Instantiate(Kabe_tate, new Vector3(transform.position.x + 240, transform.position.y, 0), Quaternion.identity);
+        Instantiate(Kabe_tate, new Vector3(transform.position.x + 240, transform.position.y, 0), Quaternion.identity);
         // Walls sit 240 left and right of this trigger and 135 above it.
-        var wall2 = Instantiate(Kabe_tate, new Vector3(transform.position.x - 240, transform.position.y, 0), Quaternion.identity);
-        var wall3 = Instantiate(Kabe_yoko, new Vector3(transform.position.x, transform.position.y + 135, 0), Quaternion.identity);
+        Instantiate(Kabe_tate, new Vector3(transform.position.x - 240, transform.position.y, 0), Quaternion.identity);
+        Instantiate(Kabe_yoko, new Vector3(transform.position.x, transform.position.y + 135, 0), Quaternion.identity);
         // The boss spawns 200 right of its target point and slides left in BossEnterCR.
         var boss = Instantiate(Boss, transform.position + FirstPoint + new Vector3(200, 0, 0), Quaternion.identity);
 

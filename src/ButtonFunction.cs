@@ -146,7 +146,7 @@ public class ButtonFunction : MonoBehaviour
         if(!(Input.GetKey("e") && Input.GetKey("t") && Input.GetKey("r")) && StageManager.diff == Diff.Extra)
         {
             StageManager.diff = Diff.Hard;
-            diffslider.value = 2;
+            diffslider.value = (float)Diff.Hard;
         }
 
         difftext.text = StageManager.diff.ToString();

@@ -37,7 +37,7 @@ public class CameraController : MonoBehaviour
         // The player lands 200 left and 120 below the trigger. The boss spawns 100 right of it at
         // the same height, at z -1.
         Player.transform.position = new Vector2(this.transform.position.x - 200, this.transform.position.y - 120);
-        GameObject game = Instantiate(Boss, new Vector3(this.transform.position.x + 100, this.transform.position.y - 120, -1), Quaternion.identity);
+        Instantiate(Boss, new Vector3(this.transform.position.x + 100, this.transform.position.y - 120, -1), Quaternion.identity);
         BossEnter = false;
     }
 }

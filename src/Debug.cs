@@ -45,7 +45,7 @@ public class Debug : MonoBehaviour
         {
             if (Input.GetKeyDown("e"))
             {
-                GameObject Enemy1 = Instantiate(Enemy, new Vector2(20, 10), Quaternion.identity);
+                Instantiate(Enemy, new Vector2(20, 10), Quaternion.identity);
             }
             // The player keys do nothing in a scene without a player, such as the title.
             if (Input.GetKeyDown("h") && HP != null)

@@ -29,7 +29,7 @@ public class Enemy3 : MonoBehaviour
             if (time >= AttackWait)
             {
                 // Spawned at z -1, the same depth other scripts use for spawned objects.
-                GameObject attack = Instantiate(Tama, new Vector3(this.transform.position.x, this.transform.position.y, -1), Quaternion.identity);
+                Instantiate(Tama, new Vector3(this.transform.position.x, this.transform.position.y, -1), Quaternion.identity);
                 time = 0;
             }
         }

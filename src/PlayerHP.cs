@@ -75,7 +75,7 @@ public class PlayerHP : MonoBehaviour
             HP -= Damage;
             TotalDamage += Damage;
             GetComponent<AudioSource>().PlayOneShot(DamageSE);
-            HPbar.value = (float)HP;
+            HPbar.value = HP;
             
             if (HP <= 0)//HPがなくなったら死ぬ
             {
